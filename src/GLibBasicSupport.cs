@@ -8,7 +8,7 @@ namespace GLib.Inner
     /// One shared lock for every message kind, so a colour change and its line are never
     /// interleaved with another thread's output.
     /// </summary>
-    static class ConsoleSyncObjHolder { public static readonly object The = new object(); }
+    static class ConsoleSyncObjHolder { public static readonly object SyncObj = new object(); }
 
     class GLibBasicSupport
     {
@@ -18,7 +18,7 @@ namespace GLib.Inner
 
         public static void Info(string format, params object[] args)
         {
-            lock (ConsoleSyncObjHolder.The)
+            lock (ConsoleSyncObjHolder.SyncObj)
             {
                 var oldColor = Console.ForegroundColor;
                 Console.ForegroundColor = ConsoleColor.White;
@@ -34,7 +34,7 @@ namespace GLib.Inner
         public static void Error(string format, params object[] args)
         {
 
-            lock (ConsoleSyncObjHolder.The)
+            lock (ConsoleSyncObjHolder.SyncObj)
             {
                 var oldColor = Console.ForegroundColor;
                 Console.ForegroundColor = ConsoleColor.Red;
@@ -45,7 +45,7 @@ namespace GLib.Inner
 
         public static void Warn(string formatString, params object[] objs)
         {
-            lock (ConsoleSyncObjHolder.The)
+            lock (ConsoleSyncObjHolder.SyncObj)
             {
                 var oldColor = Console.ForegroundColor;
                 Console.ForegroundColor = ConsoleColor.Yellow;
@@ -59,7 +59,7 @@ namespace GLib.Inner
 
         public static void Success(string formatString, params object[] objs)
         {
-            lock (ConsoleSyncObjHolder.The)
+            lock (ConsoleSyncObjHolder.SyncObj)
             {
                 var oldColor = Console.ForegroundColor;
                 Console.ForegroundColor = ConsoleColor.Green;
