@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using GLib.Inner;
 
 namespace GLib.Inner
 {
