@@ -10,8 +10,7 @@ namespace GLib.Inner
         {
             get
             {
-                var r = Assembly.GetEntryAssembly();
-                return r;
+                return Assembly.GetEntryAssembly();
             }
         }
 
